@@ -1,0 +1,93 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class QuestionInput : MonoBehaviour
+{
+
+    //表示変更用の番号
+    private int number;
+
+    [SerializeField]
+    private Text drwaText;
+
+    //выводимая на экран строка
+    private string[] drawString;
+
+    //輸入する可能性のある文字
+    //可能的に輸入する文字
+    [SerializeField]
+    private string[] numberString;
+    [SerializeField]
+    private string[] markString;
+
+    // Use this for initialization
+    public void Init(string name)
+    {
+        number = 0;
+        if (name == "Number")
+        {
+            drawString = new string[numberString.Length];
+            drawString = numberString;
+        }
+        else if(name == "Mark")
+        {
+            drawString = new string[markString.Length];
+            drawString = markString;
+        }
+        drwaText.text = drawString[number];
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+
+    //うえ
+    //上
+    public void OnButtonInputUp()
+    {
+        number++;
+        if(number >= drawString.Length)
+        {
+            number = 0;
+        }
+
+        //サインの変更
+        //標識変更
+        drwaText.text = drawString[number];
+    }
+
+    //した
+    //下
+    public void OnButtonInputDown()
+    {
+        number--;
+        if(number < 0)
+        {
+            number = drawString.Length - 1;
+        }
+
+        //サインの変更
+        //標識変更
+        drwaText.text = drawString[number];
+    }
+
+    /// <summary>
+    /// Gives the index that is showing, not the string.
+    /// </summary>
+    public int GetNumber()
+    {
+        return number;
+    }
+}
+
+public class InputStyle
+{
+    [SerializeField]
+    public int i;
+
+    public InputStyle()
+    {
+
+    }
+}
