@@ -1,0 +1,103 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.Audio;
+using UnityEngine.UI;
+
+/// <summary>
+/// Builds each scene in code, as the scene files would hold it: its objects, the game's components
+/// with their serialized fields, blank placeholders for art, and the buttons and sliders that
+/// `press` works, each wired to the handler the scene gives it.
+/// </summary>
+public static class Scenes
+{
+    public static readonly string[] MixerLevels = { "musicVol", "sfxVol" };
+
+    /// <summary>The project's audio mixer asset.</summary>
+    public static readonly AudioMixer Mixer = new AudioMixer(MixerLevels) { name = "MainMixer" };
+
+    /// <summary>The loaded scene's buttons and sliders: each works while its object is shown.</summary>
+    public static readonly Dictionary<string, (GameObject owner, Action<float> press)> Controls = new();
+
+    public static void Register()
+    {
+        Scene("LogoScene", LogoScene);
+        Scene("TitleScene", TitleScene);
+        Scene("StaffScene", () => Add<StaffManager>(Make("StaffManager")), "staff");
+        Scene("ManualScene", () => Add<ManualManager>(Make("ManualManager")), "manual");
+    }
+
+    private static void Scene(string name, Action build, string picture = null)
+    {
+        Engine.AddScene(name, () =>
+        {
+            Controls.Clear();
+            build();
+            if (picture != null) Picture(Make("Canvas"), picture);
+        });
+    }
+
+    private static void LogoScene()
+    {
+        GameObject canvas = Make("Canvas");
+        Picture(Make("Logo", canvas), "logo");
+        GameObject fade = Make("Fade", canvas);
+        Picture(fade, "blank").color = Color.black;
+        Set(Add<LogoManager>(Make("LogoManager")), "mFade", Add<Fade>(fade));
+        Add<DontDestroy>(Make("Music"));
+    }
+
+    private static void TitleScene()
+    {
+        GameObject canvas = Make("Canvas");
+        var pages = new GameObject[3];
+        for (int i = 0; i < pages.Length; i++)
+        {
+            pages[i] = Make("Page" + (i + 1), canvas);
+            Picture(pages[i], "page" + (i + 1));
+            pages[i].SetActive(i == 0);
+        }
+        TitleManager title = Add<TitleManager>(Make("TitleManager"));
+        Set(title, "SelectObject", pages);
+        QuitApplication quit = Add<QuitApplication>(Make("QuitApplication"));
+        SetAudioLevels levels = Add<SetAudioLevels>(Make("AudioLevels"));
+        levels.mainMixer = Mixer;
+        Control("Right", canvas, _ => title.ObButtonRight());
+        Control("Left", canvas, _ => title.ObButtonLeft());
+        Control("Select", canvas, value => title.ObButtonSelect((int)value));
+        Control("Quit", canvas, _ => quit.Quit());
+        Control("Music", canvas, levels.SetMusicLevel);
+        Control("Sfx", canvas, levels.SetSfxLevel);
+    }
+
+    private static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, string tag = "Untagged")
+    {
+        var g = new GameObject(name) { tag = tag };
+        g.transform.SetParent(parent ? parent.transform : null);
+        g.transform.localPosition = new Vector3(x, y, z);
+        return g;
+    }
+
+    private static T Add<T>(GameObject g) where T : Component, new() => g.AddComponent<T>();
+
+    private static Image Picture(GameObject g, string sprite)
+    {
+        Image image = g.AddComponent<Image>();
+        image.sprite = new Sprite { name = sprite };
+        return image;
+    }
+
+    private static Text Label(GameObject g, string text)
+    {
+        Text label = g.AddComponent<Text>();
+        label.text = text;
+        return label;
+    }
+
+    // Sets a field as the inspector would, private serialized ones included.
+    private static void Set(object script, string field, object value) =>
+        script.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).SetValue(script, value);
+
+    private static void Control(string name, GameObject owner, Action<float> press) => Controls[name] = (owner, press);
+}
