@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
+using UnityStandardAssets.Characters.FirstPerson;
 
 /// <summary>
 /// Builds each scene in code, as the scene files would hold it: its objects, the game's components
@@ -24,6 +25,7 @@ public static class Scenes
     {
         Scene("LogoScene", LogoScene);
         Scene("TitleScene", TitleScene);
+        Scene("MatchTest", MatchTest);
         Scene("StaffScene", () => Add<StaffManager>(Make("StaffManager")), "staff");
         Scene("ManualScene", () => Add<ManualManager>(Make("ManualManager")), "manual");
     }
@@ -69,6 +71,42 @@ public static class Scenes
         Control("Quit", canvas, _ => quit.Quit());
         Control("Music", canvas, levels.SetMusicLevel);
         Control("Sfx", canvas, levels.SetSfxLevel);
+    }
+
+    // The match: players join through the network manager; the match's own objects wait, inactive,
+    // for the server to start.
+    private static void MatchTest()
+    {
+        GameObject prefabs = Make("Prefabs");
+        prefabs.SetActive(false);
+        GameObject player = Make("Player", prefabs, tag: "Player");
+        Add<Player>(player);
+        Add<BoxCollider>(player).size = new Vector3(1, 2, 1);
+        Camera eye = Add<Camera>(Make("FirstPersonCharacter", player, y: 0.6f));
+        Make("Guide", player, z: 1);
+        Set(Add<DisableNetworkUnlocalplayerBehaviour>(player), "behaviours", new Behaviour[] { Add<FirstPersonController>(player), eye });
+        MyNetworkManager manager = Add<MyNetworkManager>(Make("NetworkManager"));
+        manager.playerPrefab = player;
+
+        Make("StartPosition", y: 1, tag: "StartPosition");
+        Make("RedKey", x: -1, z: 6, tag: "Red");
+        Make("GreenKey", x: 1, z: 6, tag: "Green");
+        GameObject canvas = Make("Canvas");
+        GameObject window = Make("MatchingWindow", canvas);
+        Label(Make("Message", window), "Waiting for the other player...");
+        GameObject game = Make("GameUpdateManager");
+        game.SetActive(false);
+        Set(Add<GameUpdateManager>(game), "mMatchingWindow", window);
+        GameObject clock = Make("Timer", game);
+        Set(Add<Timer>(clock), "timer", Label(clock, "03:00"));
+
+        Control("Host", canvas, _ => manager.StartHost());
+        // A second copy of the game on this machine joins: its title chose N.
+        Control("Join", canvas, number =>
+        {
+            PlayerPrefs.SetInt("PlayerNumber", (int)number);
+            manager.StartClient();
+        });
     }
 
     private static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, string tag = "Untagged")

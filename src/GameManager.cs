@@ -22,6 +22,14 @@ public class GameManager : MonoBehaviour {
         return instance;
     }
 
+    /// <summary>
+    /// Each new match gets a new clock, back at 3:00.
+    /// </summary>
+    public static void NewGame()
+    {
+        instance = new GameManager();
+    }
+
     public bool IsGameStop()
     {
         return isGameStop;

@@ -54,7 +54,9 @@ public class GameUpdateManager : NetworkBehaviour
         SetKeysVisible(visibleKeys, true);
         SetKeysVisible(hideKeys, false);
 
-        // The game stays stopped until Ready finishes on this client.
+        // The match starts with a new clock; the game stays stopped until Ready finishes on this
+        // client.
+        GameManager.NewGame();
         GameManager.GetInstance().GameStop(true);
     }
 

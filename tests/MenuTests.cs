@@ -34,7 +34,7 @@ public class MenuTests : Play
         Assert.Equal("TitleScene", Scene);
         Type("press Select 2");
         Assert.Equal(2, PlayerPrefs.GetInt("PlayerNumber"));
-        Assert.Contains("unknown scene MatchTest", Output.ToString());
+        Assert.Equal("MatchTest", Scene);
     }
 
     [Theory]
