@@ -91,7 +91,7 @@ public class Game
     // A click on a shown button or slider: its handler gets the value, then one frame runs.
     private void Press(string name, string value)
     {
-        if (!Scenes.Controls.TryGetValue(name, out var control) || !control.owner.activeInHierarchy
+        if (!Scenes.Controls.TryGetValue(name, out var control) || !(control.owner is null || control.owner.activeInHierarchy)
             || !float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float number))
         {
             output.WriteLine("unknown control: " + name + " " + value);

@@ -18,7 +18,7 @@ public static class Scenes
     /// <summary>The project's audio mixer asset.</summary>
     public static readonly AudioMixer Mixer = new AudioMixer(MixerLevels) { name = "MainMixer" };
 
-    /// <summary>The loaded scene's buttons and sliders: each works while its object is shown.</summary>
+    /// <summary>The loaded scene's buttons and sliders: each works while its object (if any) is shown.</summary>
     public static readonly Dictionary<string, (GameObject owner, Action<float> press)> Controls = new();
 
     public static void Register()
@@ -26,6 +26,9 @@ public static class Scenes
         Scene("LogoScene", LogoScene);
         Scene("TitleScene", TitleScene);
         Scene("MatchTest", MatchTest);
+        Scene("GameClearScene", GameClearScene, "gameclear");
+        Scene("ResultScene", ResultScene, "result");
+        Scene("GameOverScene", GameOverScene, "gameover");
         Scene("StaffScene", () => Add<StaffManager>(Make("StaffManager")), "staff");
         Scene("ManualScene", () => Add<ManualManager>(Make("ManualManager")), "manual");
     }
@@ -100,6 +103,15 @@ public static class Scenes
         GameObject clock = Make("Timer", game);
         Set(Add<Timer>(clock), "timer", Label(clock, "03:00"));
 
+        foreach (float x in new[] { 0f, 8f })
+        {
+            GameObject item = Make("Item" + (x == 0 ? 1 : 2), x: x, y: 1, z: 3, tag: "Item");
+            Add<Rigidbody>(item);
+            Add<BoxCollider>(item).size = Vector3.one * 0.5f;
+        }
+        Add<BoxCollider>(Make("Door", x: 4, y: 1, z: 3)).size = new Vector3(1, 2, 0.5f);
+        CodePanel(canvas);
+
         Control("Host", canvas, _ => manager.StartHost());
         // A second copy of the game on this machine joins: its title chose N.
         Control("Join", canvas, number =>
@@ -107,6 +119,56 @@ public static class Scenes
             PlayerPrefs.SetInt("PlayerNumber", (int)number);
             manager.StartClient();
         });
+    }
+
+    // The door's code panel: three dials, hidden with its camera until a player opens it.
+    private static void CodePanel(GameObject canvas)
+    {
+        GameObject system = Make("System", canvas);
+        system.SetActive(false);
+        var dials = new GameObject[3];
+        for (int i = 0; i < dials.Length; i++)
+        {
+            dials[i] = Make("Dial" + (i + 1), system);
+            QuestionInput dial = Add<QuestionInput>(dials[i]);
+            Set(dial, "drwaText", Label(dials[i], ""));
+            Set(dial, "numberString", new[] { "0", "1", "2", "3", "4", "5", "6", "7", "8", "9" });
+            Set(dial, "markString", new[] { "○", "△", "□", "×" });
+            Control("Up" + (i + 1), system, _ => dial.OnButtonInputUp());
+            Control("Down" + (i + 1), system, _ => dial.OnButtonInputDown());
+        }
+        GameObject camera = Make("CodeCamera", y: 5, z: -5);
+        Add<Camera>(camera);
+        camera.SetActive(false);
+        QuestionInputManager manager = Add<QuestionInputManager>(Make("InputModeManager", tag: "Manager"));
+        Set(manager, "system", system);
+        Set(manager, "questionInput", dials);
+        Set(manager, "InputPositionOne", new[] { Vector3.zero });
+        Set(manager, "InputPositionTwo", new[] { new Vector3(-50, 0, 0), new Vector3(50, 0, 0) });
+        Set(manager, "InputPositionThree", new[] { new Vector3(-100, 0, 0), Vector3.zero, new Vector3(100, 0, 0) });
+        manager.inputStyle = new InputStyle[0];
+        Set(manager, "camera", camera);
+        Control("Enter", system, _ => manager.OnButtonInputEnter());
+    }
+
+    private static void GameClearScene()
+    {
+        GameClearManager clear = Add<GameClearManager>(Make("GameClearManager"));
+        Control("Next", null, _ => clear.OnNextButtonClick());
+    }
+
+    private static void ResultScene()
+    {
+        ResultManager result = Add<ResultManager>(Make("ResultManager"));
+        Set(result, "mClearTime", Label(Make("ClearTime"), ""));
+        Control("Title", null, _ => result.OnReturnToTitleButtonClick());
+    }
+
+    private static void GameOverScene()
+    {
+        GameOverManager over = Add<GameOverManager>(Make("GameOverManager"));
+        Control("Retry", null, _ => over.OnRetryButtonClick());
+        Control("Title", null, _ => over.OnReturnToTitleButtonClick());
     }
 
     private static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, string tag = "Untagged")

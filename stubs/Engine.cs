@@ -80,14 +80,7 @@ public static class Engine
     public static void Frame()
     {
         frame++;
-        foreach (MonoBehaviour b in Behaviours().Where(b => !b.started))
-        {
-            if (Runs(b))
-            {
-                b.started = true;
-                Send(b, "Start");
-            }
-        }
+        StartNew();
         foreach (MonoBehaviour b in Behaviours()) Send(b, "FixedUpdate");
         Physics.Triggers();
         if (down.Contains(KeyCode.Mouse0))
@@ -119,6 +112,16 @@ public static class Engine
             string scene = pendingScene;
             pendingScene = null;
             Load(scene);
+        }
+    }
+
+    // A behaviour's Start runs before its first frame.
+    private static void StartNew()
+    {
+        foreach (MonoBehaviour b in Behaviours().Where(b => !b.started && Runs(b)))
+        {
+            b.started = true;
+            Send(b, "Start");
         }
     }
 
@@ -215,6 +218,7 @@ public static class Engine
         {
             Log("error: " + e.Message);
         }
+        StartNew();
     }
 
     private static GameObject Root(GameObject g) => g.transform.parent == null ? g : Root(g.transform.parent.gameObject);
