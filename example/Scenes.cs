@@ -29,6 +29,8 @@ public static class Scenes
         Scene("GameClearScene", GameClearScene, "gameclear");
         Scene("ResultScene", ResultScene, "result");
         Scene("GameOverScene", GameOverScene, "gameover");
+        Scene("DemoScene", () => Add<demo>(Make("demo")), "demo");
+        Scene("GameScene", GameScene);
         Scene("StaffScene", () => Add<StaffManager>(Make("StaffManager")), "staff");
         Scene("ManualScene", () => Add<ManualManager>(Make("ManualManager")), "manual");
     }
@@ -169,6 +171,49 @@ public static class Scenes
         GameOverManager over = Add<GameOverManager>(Make("GameOverManager"));
         Control("Retry", null, _ => over.OnRetryButtonClick());
         Control("Title", null, _ => over.OnReturnToTitleButtonClick());
+    }
+
+    // The one-player prototype. The player starts at (0, 1, 0) facing +z; the door frame is ahead,
+    // the Item to the left, the PickupItem box to the right at eye height, and the Note behind.
+    private static void GameScene()
+    {
+        GameObject player = Make("Player", y: 1, tag: "Player");
+        Add<FirstPersonController>(player);
+        Add<Camera>(Make("Camera", player, y: 0.6f));
+        Add<HoldItems>(player).guide = Make("Guide", player, z: 1).transform;
+        Trigger(player, new Vector3(2, 2, 2));
+
+        DoorController frame = Add<DoorController>(Make("DoorFrame", y: 1, z: 8));
+        Trigger(frame.gameObject, new Vector3(2, 3, 1));
+        frame.door = Make("Door", y: 1, z: 8);
+        frame.doorOpen = Make("DoorOpen", x: 1, y: 1, z: 8.5f);
+        frame.doorOpen.transform.rotation = Quaternion.Euler(0, 90, 0);
+
+        GameObject item = Make("Item", x: -6, y: 1, tag: "Item");
+        GameObject box = Make("Box", x: 6, y: 1.6f, z: 3);
+        Add<PickupItem>(box);
+        foreach (GameObject g in new[] { item, box })
+        {
+            Add<Rigidbody>(g);
+            Add<BoxCollider>(g).size = Vector3.one * 0.5f;
+        }
+
+        GameObject popup = Make("NotePopup", Make("Canvas"));
+        Picture(Make("Popup", popup), "none");
+        Note note = Add<Note>(Make("Note", y: 1, z: -6));
+        Trigger(note.gameObject, new Vector3(2, 2, 2));
+        note.popupSprite = new Sprite { name = "note" };
+        note.notePopup = Add<NotePopup>(popup);
+        note.notePopup.image = popup.transform.GetChild(0).gameObject;
+
+        Add<Rotator>(Make("Spinner", x: 10, y: 1, z: 10));
+    }
+
+    private static void Trigger(GameObject g, Vector3 size)
+    {
+        BoxCollider box = Add<BoxCollider>(g);
+        box.size = size;
+        box.isTrigger = true;
     }
 
     private static GameObject Make(string name, GameObject parent = null, float x = 0, float y = 0, float z = 0, string tag = "Untagged")
