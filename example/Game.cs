@@ -81,12 +81,8 @@ public class Game
         }
     }
 
-    private bool Key(string name, out KeyCode key)
-    {
-        if (Enum.TryParse(name, out key) && Enum.IsDefined(key) && key != KeyCode.None) return true;
-        output.WriteLine("unknown key: " + name);
-        return false;
-    }
+    // A KeyCode by its name, not its number.
+    private static bool Key(string name, out KeyCode key) => Enum.TryParse(name, out key) && key.ToString() == name;
 
     // A click on a shown button or slider: its handler gets the value, then one frame runs.
     private void Press(string name, string value)

@@ -238,7 +238,7 @@ public static class Input
     public static bool GetMouseButtonUp(int button) => Engine.up.Contains(KeyCode.Mouse0 + button);
 }
 
-public enum KeyCode { None, Space, A, B, D, M, N, Q, S, W, Mouse0 }
+public enum KeyCode { Space, A, B, D, M, N, Q, S, W, Mouse0 }
 
 public static class PlayerPrefs
 {

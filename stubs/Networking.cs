@@ -27,7 +27,6 @@ public class NetworkBehaviour : MonoBehaviour
 public class PlayerController
 {
     public GameObject gameObject;
-    public short playerControllerId;
 }
 
 /// <summary>A connection made other than by StartHost or StartClient stands for a client on another machine.</summary>
@@ -46,7 +45,7 @@ public static class NetworkServer
 
     public static bool AddPlayerForConnection(NetworkConnection conn, GameObject player, short playerControllerId)
     {
-        conn.playerControllers.Add(new PlayerController { gameObject = player, playerControllerId = playerControllerId });
+        conn.playerControllers.Add(new PlayerController { gameObject = player });
         return true;
     }
 }

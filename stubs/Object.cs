@@ -221,7 +221,7 @@ public class SerializeField : Attribute { }
 [AttributeUsage(AttributeTargets.Field)]
 public class HideInInspector : Attribute { }
 
-public enum RuntimeInitializeLoadType { AfterSceneLoad, BeforeSceneLoad }
+public enum RuntimeInitializeLoadType { BeforeSceneLoad }
 
 [AttributeUsage(AttributeTargets.Method)]
 public class RuntimeInitializeOnLoadMethodAttribute : Attribute

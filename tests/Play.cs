@@ -1,5 +1,4 @@
 using System.IO;
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -33,6 +32,4 @@ public abstract class Play
     protected static string TextOf(string name) => Find(name).GetComponent<Text>().text;
 
     protected static GameObject[] Players => GameObject.FindGameObjectsWithTag("Player");
-
-    protected void AssertNoErrors() => Assert.DoesNotContain("error", Output.ToString());
 }
