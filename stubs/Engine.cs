@@ -81,7 +81,7 @@ public static class Engine
     {
         frame++;
         StartNew();
-        foreach (MonoBehaviour b in Behaviours()) Send(b, "FixedUpdate");
+        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) Send(b, "FixedUpdate");
         Physics.Triggers();
         if (down.Contains(KeyCode.Mouse0))
         {
@@ -93,7 +93,7 @@ public static class Engine
             Send(mouseTarget, "OnMouseUp");
             mouseTarget = null;
         }
-        foreach (MonoBehaviour b in Behaviours()) Send(b, "Update");
+        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) Send(b, "Update");
         foreach (Routine r in routines.ToList())
         {
             if (!r.owner || !r.owner.gameObject.activeInHierarchy)
@@ -118,7 +118,7 @@ public static class Engine
     // A behaviour's Start runs before its first frame.
     private static void StartNew()
     {
-        foreach (MonoBehaviour b in Behaviours().Where(b => !b.started && Runs(b)))
+        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>().Where(b => !b.started && Runs(b)))
         {
             b.started = true;
             Send(b, "Start");
@@ -144,7 +144,7 @@ public static class Engine
     /// <summary>The window gains or loses focus, then one frame runs.</summary>
     public static void Focus(bool focused)
     {
-        foreach (MonoBehaviour b in Behaviours()) Send(b, "OnApplicationFocus", focused);
+        foreach (MonoBehaviour b in Object.FindObjectsOfType<MonoBehaviour>()) Send(b, "OnApplicationFocus", focused);
         Frame();
     }
 
@@ -169,8 +169,6 @@ public static class Engine
         routine.wait = routine.body.Current is WaitForSeconds w ? w.seconds : 0;
         return true;
     }
-
-    private static List<MonoBehaviour> Behaviours() => ActiveObjects.SelectMany(g => g.GetComponents<MonoBehaviour>()).ToList();
 
     private static bool Runs(Behaviour b) => b && b.enabled && b.gameObject.activeInHierarchy;
 

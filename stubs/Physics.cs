@@ -60,15 +60,13 @@ public static class Physics
 {
     private static HashSet<(BoxCollider, BoxCollider)> touching = new();
 
-    private static List<BoxCollider> Boxes() => Engine.ActiveObjects.SelectMany(g => g.GetComponents<BoxCollider>()).ToList();
-
     /// <summary>The nearest box the ray enters within maxDistance.</summary>
     public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance)
     {
         hitInfo = default;
         float nearest = maxDistance;
         direction = direction * (1 / direction.magnitude);
-        foreach (BoxCollider box in Boxes())
+        foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
         {
             float distance = box.Entry(origin, direction);
             if (distance >= 0 && distance <= nearest)
@@ -83,11 +81,11 @@ public static class Physics
     /// <summary>Sends OnTriggerEnter and OnTriggerExit to both objects of each overlap that involves a trigger.</summary>
     internal static void Triggers()
     {
-        List<BoxCollider> boxes = Boxes();
+        BoxCollider[] boxes = Object.FindObjectsOfType<BoxCollider>();
         var now = new HashSet<(BoxCollider, BoxCollider)>();
-        for (int i = 0; i < boxes.Count; i++)
+        for (int i = 0; i < boxes.Length; i++)
         {
-            for (int j = i + 1; j < boxes.Count; j++)
+            for (int j = i + 1; j < boxes.Length; j++)
             {
                 if ((boxes[i].isTrigger || boxes[j].isTrigger) && boxes[i].Overlaps(boxes[j])) now.Add((boxes[i], boxes[j]));
             }
