@@ -38,6 +38,12 @@ public class QuestionInputManager : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // The keys work only while the panel is open.
+        if (!system.activeSelf)
+        {
+            return;
+        }
+
         // B, N and M step the first, second and third dials forward.
         if (Input.GetKeyDown(KeyCode.B))
         {
