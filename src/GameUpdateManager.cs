@@ -19,7 +19,8 @@ public class GameUpdateManager : NetworkBehaviour
     }
 
     /// <summary>
-    /// Starts at WAITINGSPAWNPLAYER; RpcReady sets READY and then START on each client.
+    /// Starts at WAITINGSPAWNPLAYER; the server sets READY as it sends RpcReady, which sets READY
+    /// and then START on each client.
     /// </summary>
     private State mState;
 
@@ -30,15 +31,22 @@ public class GameUpdateManager : NetworkBehaviour
     void Start ()
     {
         //  1P side hiding target object is displayed and Hides any other object.
-        GameObject[] visibleKeys = null;    
-        GameObject[] hideKeys = null;        
+        GameObject[] visibleKeys = new GameObject[0];    
+        GameObject[] hideKeys = new GameObject[0];        
 
-        // Takes whichever object tagged Player is found first; its colour decides which keys stay
-        // visible.
-        Player player = GameObject.FindGameObjectWithTag("Player").GetComponent<Player>();
+        // This client's own player decides which keys stay visible; while it has not spawned yet
+        // there is none, and every key stays as the scene has it.
+        Player player = null;
+        foreach (Player p in FindObjectsOfType<Player>())
+        {
+            if (p.isLocalPlayer)
+            {
+                player = p;
+            }
+        }
         
         // 1P visible key off
-        switch (player.color)
+        switch (player?.color)
         {
             case Player.Color.Green:
                 visibleKeys = GameObject.FindGameObjectsWithTag("Green");
@@ -79,12 +87,13 @@ public class GameUpdateManager : NetworkBehaviour
         {
             case State.WAITINGSPAWNPLAYER:
                 
-                // Checked every frame; RpcReady is sent from here for as long as the server's
-                // state stays WAITINGSPAWNPLAYER.
+                // Checked every frame; RpcReady is sent once, as the server then leaves
+                // WAITINGSPAWNPLAYER.
                 if (AreAllPlayersReady())
                 {
                     //  It calls function of a client side from a server side. 
                     RpcReady();   
+                    mState = State.READY;
                 }
                 else
                 {
