@@ -24,6 +24,9 @@ public class Player : NetworkBehaviour {
     // 開始位置
     private Vector3 mStartPosition;
 
+    // A click seen in Update, kept for the next physics step's check of the door.
+    private bool mClicked;
+
     public float maxReachDistanceInUnits = 2.0f; //the character will be able to reach 2 units ahead
 
     // サーバーでスポーン設定したときにクライアント側でも設定したかどうか
@@ -47,7 +50,7 @@ public class Player : NetworkBehaviour {
         canHold = true;
         item = null;
 
-        guide = GameObject.Find("Guide").transform;
+        guide = transform.Find("Guide");
 
         if(isLocalPlayer) {
             CmdInitializeComplete();
@@ -76,6 +79,9 @@ public class Player : NetworkBehaviour {
 
         Vector3 forward = transform.TransformDirection(Vector3.forward);
         RaycastHit hit;
+        // Cleared every physics step, so an item counts as nearby only while the ray keeps hitting
+        // it.
+        nearbyItem = null;
         // Casts from the body along its facing, up to maxReachDistanceInUnits, to find a reachable
         // item or the door.
         if (Physics.Raycast(transform.position, forward, out hit, this.maxReachDistanceInUnits))
@@ -87,7 +93,7 @@ public class Player : NetworkBehaviour {
 
             // Clicking the door object, found by its name "Door", opens the code entry with
             // question id 2.
-            if (hit.collider.gameObject.name == "Door" && Input.GetMouseButtonDown(0))
+            if (hit.collider.gameObject.name == "Door" && mClicked)
             {
                 GameObject[] inputManager = GameObject.FindGameObjectsWithTag("Manager");
                 foreach (GameObject m in inputManager)
@@ -99,6 +105,7 @@ public class Player : NetworkBehaviour {
                 }
             }
         }
+        mClicked = false;
     }
 
     void Update() {
@@ -108,8 +115,13 @@ public class Player : NetworkBehaviour {
         // Picking up, dropping and the clear key only work while the match is running.
         if (m_State != State.START) return;
 
-		// Pressing the button takes whatever item the ray found this frame; releasing it drops the
-		// held item.
+        if (Input.GetMouseButtonDown(0))
+        {
+            mClicked = true;
+        }
+
+		// Pressing the button takes whatever item the ray found at the last physics step; releasing
+		// it drops the held item.
 		if (!item && Input.GetMouseButtonDown(0))
         {
             item = nearbyItem;
@@ -121,9 +133,6 @@ public class Player : NetworkBehaviour {
             Drop();
             canHold = true;
         }
-
-        // Cleared every frame, so an item counts as nearby only while the ray keeps hitting it.
-        nearbyItem = null;
 
         // A held item is moved to the guide every frame.
         if (!canHold && item)

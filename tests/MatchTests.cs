@@ -79,6 +79,10 @@ public class MatchTests : Play
         Assert.False(item.GetComponent<Rigidbody>().useGravity);
         Type("mouse up");
         Assert.True(item.parent == null && item.GetComponent<Rigidbody>().useGravity);
+
+        // Player 2 now faces it, and holds it at its own guide.
+        Type("hold D", "wait 0.5", "release D", "mouse down");
+        Assert.Equal(Players[1].transform.Find("Guide"), item.parent);
     }
 
     [Fact]
@@ -102,6 +106,13 @@ public class MatchTests : Play
         Type(Enumerable.Repeat("key B", 6).Concat(Enumerable.Repeat("key N", 5)).Append("key Space").ToArray());
         Assert.Equal("GameClearScene", Scene);
         Assert.InRange(PlayerPrefs.GetInt("ClearTime"), 170, 179);
+    }
+
+    [Fact]
+    public void CodeKeysDoNothingBeforeThePanelIsOpened()
+    {
+        StartMatch("key Space", "key B");
+        Assert.DoesNotContain("error", Output.ToString());
     }
 
     [Fact]
