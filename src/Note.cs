@@ -12,7 +12,7 @@ public class Note : MonoBehaviour
     {
         isNearNote = false;
         if (popupSprite == null)
-            popupSprite = GetComponent<Sprite>();
+            popupSprite = GetComponent<SpriteRenderer>().sprite;
     }
 
     private void OnTriggerEnter(Collider other)

@@ -5,6 +5,11 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     public class Sprite : Object { }
+
+    public class SpriteRenderer : Component
+    {
+        public Sprite sprite;
+    }
 }
 
 namespace UnityEngine.UI
