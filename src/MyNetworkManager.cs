@@ -53,7 +53,7 @@ public class MyNetworkManager : NetworkManager
         }
 
         // インスタンス生成
-        GameObject player = (GameObject)Instantiate(
+        GameObject player = Instantiate(
           base.playerPrefab,
           startPosition,
           Quaternion.identity );
