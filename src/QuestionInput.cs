@@ -26,12 +26,10 @@ public class QuestionInput : MonoBehaviour
         number = 0;
         if (name == "Number")
         {
-            drawString = new string[numberString.Length];
             drawString = numberString;
         }
         else if(name == "Mark")
         {
-            drawString = new string[markString.Length];
             drawString = markString;
         }
         drwaText.text = drawString[number];
