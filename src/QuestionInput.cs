@@ -10,11 +10,10 @@ public class QuestionInput : MonoBehaviour
     [SerializeField]
     private Text drwaText;
 
-    //выводимая на экран строка
+    //表示する文字列
     private string[] drawString;
 
-    //輸入する可能性のある文字
-    //可能的に輸入する文字
+    //入力する可能性のある文字
     [SerializeField]
     private string[] numberString;
     [SerializeField]
@@ -40,7 +39,6 @@ public class QuestionInput : MonoBehaviour
     {
     }
 
-    //うえ
     //上
     public void OnButtonInputUp()
     {
@@ -50,12 +48,10 @@ public class QuestionInput : MonoBehaviour
             number = 0;
         }
 
-        //サインの変更
-        //標識変更
+        //表示の変更
         drwaText.text = drawString[number];
     }
 
-    //した
     //下
     public void OnButtonInputDown()
     {
@@ -65,8 +61,7 @@ public class QuestionInput : MonoBehaviour
             number = drawString.Length - 1;
         }
 
-        //サインの変更
-        //標識変更
+        //表示の変更
         drwaText.text = drawString[number];
     }
 
