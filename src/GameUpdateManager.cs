@@ -176,9 +176,7 @@ public class GameUpdateManager : NetworkBehaviour
     {
         mState = State.READY;
 
-        Player[] player = FindObjectsOfType<Player>();
-
-        foreach (Player p in player)
+        foreach (Player p in FindObjectsOfType<Player>())
         {
             // It activates the screen equal to ready on a client side. 
             p.Ready();
